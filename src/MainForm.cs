@@ -170,8 +170,7 @@ namespace EbulaHlp {
 					while (routeDirIdx < routeDirCount) {
 						setDirLst.Add(routeDirs[routeDirIdx]);
 						this.EBulaRouteNames.Add(
-							routeDirs[routeDirIdx].Substring(
-								((routeDirs[routeDirIdx].LastIndexOf("\\") + 1))));
+							System.IO.Path.GetFileName(routeDirs[routeDirIdx]));
 						routeDirIdx = (routeDirIdx + 1);
 					}
 				}
@@ -183,9 +182,9 @@ namespace EbulaHlp {
 							setDir);
 						int planDirCount = planDirs.Length;
 						while (planDirIdx < planDirCount) {
-							// Matched by exact full path, so only the filler folder inside
-							// vR-Default is taken as filler; it is kept out of the plan lists.
-							if (planDirs[planDirIdx] == (ParsePath + "\\vR-Default\\Dummy-Filler-Files")) {
+							// Matched by full path, so only the filler folder inside vR-Default is
+							// taken as filler; it is kept out of the plan lists.
+							if (System.IO.Path.GetFullPath(planDirs[planDirIdx]) == System.IO.Path.GetFullPath(ParsePath + "\\vR-Default\\Dummy-Filler-Files")) {
 								this.EBulaDummyPlanPath = planDirs[planDirIdx];
 							} else {
 								// These four lists are appended together and share one plan index;
@@ -195,8 +194,7 @@ namespace EbulaHlp {
 								this.EBulaRoutePaths.Add(setDir);
 								this.EBulaRoutePlanPaths.Add(planDirs[planDirIdx]);
 								this.EBulaRoutePlanNames.Add(
-									planDirs[planDirIdx].Substring(
-										((planDirs[planDirIdx].LastIndexOf("\\") + 1))));
+									System.IO.Path.GetFileName(planDirs[planDirIdx]));
 								this.EBulaPlanRouteIdx.Add(lstIdx);
 							}
 							planDirIdx = (planDirIdx + 1);
@@ -229,7 +227,7 @@ namespace EbulaHlp {
 					// error.
 					try {
 						this.pictureBoxPlanPreview.BackgroundImage = System.Drawing.Image.FromFile(
-							((string)(imgPath)));
+							System.IO.Path.GetFullPath((string)(imgPath)));
 					} catch (System.Exception err) {
 						this.pictureBoxPlanPreview.BackgroundImage = ((System.Drawing.Image)(null));
 					}
@@ -749,7 +747,7 @@ namespace EbulaHlp {
 			try {
 				// A missing image file or an index outside VRAddonImgPaths clears the picture.
 				this.pictureBoxAddon.BackgroundImage = System.Drawing.Image.FromFile(
-					((string)(this.Settings.VRAddonImgPaths[this.ActiveVRAddonIndex])));
+					System.IO.Path.GetFullPath((string)(this.Settings.VRAddonImgPaths[this.ActiveVRAddonIndex])));
 			} catch (System.Exception err) {
 				this.pictureBoxAddon.BackgroundImage = ((System.Drawing.Image)(null));
 			}

@@ -112,11 +112,10 @@ namespace EbulaHlp
 					// A matching folder is not searched further. Example: d =
 					// @"C:\TS\Assets\VirtualRailroads\Foo\EBuLa" gives path "...\Foo" and name
 					// "Foo".
-					string vrAddonPath = d.Substring(0, d.LastIndexOf(@"\"));
-					int nameStart = vrAddonPath.LastIndexOf(@"\") + 1;
+					string vrAddonPath = Path.GetDirectoryName(d);
 					this.VRAddonEbulaPaths.Add(d);
 					this.VRAddonPaths.Add(vrAddonPath);
-					this.VRAddonNames.Add(d.Substring(nameStart, d.LastIndexOf(@"\") - nameStart));
+					this.VRAddonNames.Add(Path.GetFileName(vrAddonPath));
 				}
 				else
 				{
@@ -190,7 +189,7 @@ namespace EbulaHlp
 					if (dlg.FileName.Length > 0)
 					{
 						// Keeps only the folder, e.g. @"C:\TS\RailWorks.exe" gives @"C:\TS".
-						TSPathTxt.Text = dlg.FileName.Substring(0, dlg.FileName.LastIndexOf(@"\"));
+						TSPathTxt.Text = Path.GetDirectoryName(dlg.FileName);
 						this.TSPath = TSPathTxt.Text;
 						WriteSettings();
 						SearchVRAddons();
