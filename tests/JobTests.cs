@@ -71,12 +71,11 @@ public class JobTests : IDisposable
 		return (T)owner.Controls.Find(name, true)[0];
 	}
 
-	MainForm Start()
+	void Start()
 	{
 		form = new MainForm();
 		Assert.Equal(string.Empty, shown);
 		form.Show();
-		return form;
 	}
 
 	void Choose(string control, string item)
