@@ -104,7 +104,7 @@ public class JobTests : IDisposable
 			Registry.LocalMachine.CreateSubKey(plainKey).SetValue("install_path", tsPath);
 			Registry.LocalMachine.CreateSubKey(wowKey).SetValue("install_path", work);
 			Assert.Equal(work, new SettingsDlg().TSPath);
-			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node");
+			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\railsimulator.com");
 			File.Delete("ebula_helper.cfg");
 			Start();
 			Assert.Equal(tsPath, form.Settings.TSPath);
@@ -114,7 +114,7 @@ public class JobTests : IDisposable
 		finally
 		{
 			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\railsimulator.com", false);
-			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node", false);
+			Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\WOW6432Node\railsimulator.com", false);
 		}
 	}
 

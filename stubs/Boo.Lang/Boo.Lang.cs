@@ -29,12 +29,7 @@ namespace Boo.Lang
 		/// <summary>The items, separated by commas.</summary>
 		public override string ToString()
 		{
-			string[] texts = new string[this.Count];
-			for (int i = 0; i < texts.Length; ++i)
-			{
-				texts[i] = Convert.ToString(this[i]);
-			}
-			return string.Join(", ", texts);
+			return string.Join(", ", this.ToArray());
 		}
 	}
 
