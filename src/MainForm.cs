@@ -157,6 +157,8 @@ namespace EbulaHlp {
 			this.ActiveEBulaPlanIndex = -1;
 			System.Collections.Generic.List<string> setDirLst = new System.Collections.Generic.List<string>();
 			this.comboBoxRoute.Items.Clear();
+			// Its rows index ListedEBulaPlanIndices, which was just emptied.
+			this.listBoxAvailPlans.Items.Clear();
 			string ParsePath = string.Format("{0}\\Assets\\ObneZo\\vR_Ebula_Sets", Settings.TSPath);
 			this.EBulaDummyPlanPath = string.Empty;
 			if (System.IO.Directory.Exists(ParsePath)) {
@@ -218,6 +220,10 @@ namespace EbulaHlp {
 		}
 		
 		public void UpdatePreviewPanel() {
+			// Each branch below replaces the image, so the old one is released first.
+			if (this.pictureBoxPlanPreview.BackgroundImage != null) {
+				this.pictureBoxPlanPreview.BackgroundImage.Dispose();
+			}
 			if ((this.ActiveEBulaPlanPreviewPageIndex > -1)) {
 				// Index into the page lists, not a page number; with pages 2, 5 and 9 present,
 				// index 1 shows page 5.
@@ -744,6 +750,9 @@ namespace EbulaHlp {
 		
 		void ComboBoxVRAddonSelectedIndexChanged(System.Object sender, System.EventArgs e) {
 			this.ActiveVRAddonIndex = this.comboBoxVRAddon.SelectedIndex;
+			if (this.pictureBoxAddon.BackgroundImage != null) {
+				this.pictureBoxAddon.BackgroundImage.Dispose();
+			}
 			try {
 				// A missing image file or an index outside VRAddonImgPaths clears the picture.
 				this.pictureBoxAddon.BackgroundImage = System.Drawing.Image.FromFile(
@@ -756,9 +765,9 @@ namespace EbulaHlp {
 		void ComboBoxRouteSelectedIndexChanged(System.Object sender, System.EventArgs e) {
 			int selIdx = this.comboBoxRoute.SelectedIndex;
 			this.ListedEBulaPlanIndices = new Boo.Lang.List();
+			this.listBoxAvailPlans.Items.Clear();
+			this.textBoxPlanInfo.Text = string.Empty;
 			if ((selIdx > -1)) {
-				this.listBoxAvailPlans.Items.Clear();
-				this.textBoxPlanInfo.Text = string.Empty;
 				for (int planIdx = 0; planIdx < this.EBulaPlanRouteIdx.Count; ++planIdx) {
 					if ((((int)(this.EBulaPlanRouteIdx[planIdx]))
 								== selIdx)) {
@@ -788,10 +797,11 @@ namespace EbulaHlp {
 				object selPlanPath = this.EBulaRoutePlanPaths[this.ActiveEBulaPlanIndex];
 				string path = ((string)(selPlanPath));
 				try {
-					// Any read error leaves the previous text in place.
+					// Any read error, such as a missing info.txt, empties the text.
 					this.textBoxPlanInfo.Text = System.IO.File.ReadAllText((path + "\\info.txt"),
 						System.Text.Encoding.UTF8).Trim();
 				} catch (System.Exception err) {
+					this.textBoxPlanInfo.Text = string.Empty;
 				}
 				// Each option is enabled only if its folder exists; checking one raises its
 				// CheckedChanged handler, which rebuilds the page list before the call below does

@@ -47,7 +47,14 @@ namespace EbulaHlp
 					MessageBox.Show("Train Simulator wurde nicht als korrekt installiert erkannt. Bitte Pfad manuell in den Einstellungen setzen!", "Fehler");
 				}
 			}
-			SearchVRAddons();
+			try
+			{
+				SearchVRAddons();
+			}
+			catch (Exception err)
+			{
+				MessageBox.Show("Fehler beim Suchen der TS Addons: " + err.Message, "Fehler");
+			}
 		}
 		
 		private bool ReadSettings()
@@ -72,10 +79,18 @@ namespace EbulaHlp
 			// The WOW6432Node key is tried first, then the plain key.
 			RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\railsimulator.com\railworks");
 			string key = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
+			if (regKey != null)
+			{
+				regKey.Close();
+			}
 			if (key.Length == 0)
 			{
 				regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\railsimulator.com\railworks");
 				key = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
+				if (regKey != null)
+				{
+					regKey.Close();
+				}
 			}
 			if (key.Length > 0)
 			{
@@ -98,8 +113,9 @@ namespace EbulaHlp
 				File.WriteAllText("ebula_helper.cfg", TSPathTxt.Text.Trim());
 				TSPath = TSPathTxt.Text;
 			}
-			catch (Exception)
+			catch (Exception err)
 			{
+				MessageBox.Show("Einstellungen konnten nicht gespeichert werden: " + err.Message, "Fehler");
 			}
 		}
 		
@@ -195,10 +211,13 @@ namespace EbulaHlp
 						SearchVRAddons();
 					}
 				}
-				catch (Exception)
+				catch (Exception err)
 				{
+					this.labelPleaseWait.Visible = false;
+					MessageBox.Show("Fehler beim Suchen der TS Addons: " + err.Message, "Fehler");
 				}
 			}
+			dlg.Dispose();
 			// Closes whether the pick succeeded, was cancelled or threw.
 			this.Close();
 		}
