@@ -47,14 +47,7 @@ namespace EbulaHlp
 					MessageBox.Show("Train Simulator wurde nicht als korrekt installiert erkannt. Bitte Pfad manuell in den Einstellungen setzen!", "Fehler");
 				}
 			}
-			try
-			{
-				SearchVRAddons();
-			}
-			catch (Exception err)
-			{
-				MessageBox.Show("Fehler beim Suchen der TS Addons: " + err.Message, "Fehler");
-			}
+			SearchVRAddons();
 		}
 		
 		private bool ReadSettings()
@@ -170,22 +163,31 @@ namespace EbulaHlp
 			this.VRAddonEbulaPaths = new List();
 			this.VRAddonImgPaths = new List();
 			this.VRAddonNames = new List();
-			if (Directory.Exists((this.TSPath + @"\Assets\VirtualRailroads")))
+			// A folder that cannot be read ends the scan with a message; the lists keep what was
+			// found before it.
+			try
 			{
-				this.AddonDirWalker((this.TSPath + @"\Assets\VirtualRailroads"));
-			}
-			if (Directory.Exists((this.TSPath + @"\Assets\Influenzo")))
-			{
-				this.AddonDirWalker((this.TSPath + @"\Assets\Influenzo"));
-			}
-			// Keeps VRAddonImgPaths index-aligned with VRAddonPaths; "---" marks an add-on without
-			// a LocoInformation folder.
-			foreach (object p in this.VRAddonPaths)
-			{
-				if (!this.AddonImgDirWalker((string)p))
+				if (Directory.Exists((this.TSPath + @"\Assets\VirtualRailroads")))
 				{
-					this.VRAddonImgPaths.Add("---");
+					this.AddonDirWalker((this.TSPath + @"\Assets\VirtualRailroads"));
 				}
+				if (Directory.Exists((this.TSPath + @"\Assets\Influenzo")))
+				{
+					this.AddonDirWalker((this.TSPath + @"\Assets\Influenzo"));
+				}
+				// Keeps VRAddonImgPaths index-aligned with VRAddonPaths; "---" marks an add-on without
+				// a LocoInformation folder.
+				foreach (object p in this.VRAddonPaths)
+				{
+					if (!this.AddonImgDirWalker((string)p))
+					{
+						this.VRAddonImgPaths.Add("---");
+					}
+				}
+			}
+			catch (Exception err)
+			{
+				MessageBox.Show("Fehler beim Suchen der TS Addons: " + err.Message, "Fehler");
 			}
 			this.labelPleaseWait.Visible = false;
 			this.Refresh();
@@ -211,10 +213,8 @@ namespace EbulaHlp
 						SearchVRAddons();
 					}
 				}
-				catch (Exception err)
+				catch (Exception)
 				{
-					this.labelPleaseWait.Visible = false;
-					MessageBox.Show("Fehler beim Suchen der TS Addons: " + err.Message, "Fehler");
 				}
 			}
 			dlg.Dispose();
