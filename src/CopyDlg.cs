@@ -46,29 +46,29 @@ namespace EbulaHlp
 	
 		public void ProcessFiles()
 		{
-			List list = new List();
-			int num = 0;
+			List failedFiles = new List();
+			int failedCount = 0;
 			int count = SrcFileList.Count;
 			
 			// Each item is [index, path], and the index picks the target from TgtFileList, so both
 			// lists must match in length and order.
-			foreach (object[] arr in Builtins.enumerate(SrcFileList)) {
-			    int i1 = ((int)(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(arr[0])));
-			    string i = ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(arr[1], typeof(string))));
+			foreach (object[] indexedSrcFile in Builtins.enumerate(SrcFileList)) {
+			    int fileIdx = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(indexedSrcFile[0]);
+			    string srcFile = ((string)(Boo.Lang.Runtime.RuntimeServices.Coerce(indexedSrcFile[1], typeof(string))));
 				try
 				{
 					// Existing files in the slot are overwritten.
-					File.Copy(i, (string)(Boo.Lang.Runtime.RuntimeServices.Coerce(this.TgtFileList[i1], typeof(string))), true);
+					File.Copy(srcFile, (string)(Boo.Lang.Runtime.RuntimeServices.Coerce(this.TgtFileList[fileIdx], typeof(string))), true);
 				}
 				catch (Exception)
 				{
 					// Any exception counts the file as failed and the loop goes on with the next
 					// one.
-					num = checked(num + 1);
-					list = (Boo.Lang.List)(list + new Boo.Lang.List(new object[]
+					failedCount = checked(failedCount + 1);
+					failedFiles = failedFiles + new Boo.Lang.List(new object[]
 					{
-						TgtFileList[i1]
-					}, true));
+						TgtFileList[fileIdx]
+					}, true);
 				}
 				// Repaints the dialog after each file while the loop runs.
 				this.Refresh();
@@ -83,17 +83,17 @@ namespace EbulaHlp
 			// 10". dummyfilesused is set by the caller.
 			this.InstallResults.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.InstallResults.Text, Boo.Lang.Runtime.RuntimeServices.op_Multiply(2, System.Environment.NewLine)), Boo.Lang.Runtime.RuntimeServices.op_Modulus("{0} von {1} Dateien wurden kopiert.{2}{3} fehlende Fahrplanseiten wurden durch Standardtexturen ersetzt.{4}Fehler: {5}", new object[]
 			{
-				checked(count - num),
+				checked(count - failedCount),
 				count,
 				System.Environment.NewLine,
 				this.dummyfilesused,
 				System.Environment.NewLine,
-				num
+				failedCount
 			}));
-			if (num > 0) {
+			if (failedCount > 0) {
 				this.InstallResults.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.InstallResults.Text, Boo.Lang.Runtime.RuntimeServices.op_Multiply(2, System.Environment.NewLine)), "Folgende Dateien konnten nicht kopiert werden:"), System.Environment.NewLine);
-				foreach (object str in list) {
-					this.InstallResults.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.InstallResults.Text, str), System.Environment.NewLine);
+				foreach (object failedFile in failedFiles) {
+					this.InstallResults.Text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.InstallResults.Text, failedFile), System.Environment.NewLine);
 				}
 			}
 
