@@ -234,14 +234,14 @@ namespace EbulaHlp {
 					try {
 						this.pictureBoxPlanPreview.BackgroundImage = System.Drawing.Image.FromFile(
 							System.IO.Path.GetFullPath((string)(imgPath)));
-					} catch (System.Exception err) {
-						this.pictureBoxPlanPreview.BackgroundImage = ((System.Drawing.Image)(null));
+					} catch (System.Exception) {
+						this.pictureBoxPlanPreview.BackgroundImage = null;
 					}
 				} else {
-					this.pictureBoxPlanPreview.BackgroundImage = ((System.Drawing.Image)(null));
+					this.pictureBoxPlanPreview.BackgroundImage = null;
 				}
 			} else {
-				this.pictureBoxPlanPreview.BackgroundImage = ((System.Drawing.Image)(null));
+				this.pictureBoxPlanPreview.BackgroundImage = null;
 			}
 		}
 		
@@ -266,15 +266,15 @@ namespace EbulaHlp {
 				// Pages are numbered 1 to 15. A page counts only if its texture file exists; its
 				// preview is optional.
 				for (
-				int lstIdx = 1; (lstIdx < 16); ++lstIdx){
+				int pageIdx = 1; (pageIdx < 16); ++pageIdx){
 					if (System.IO.File.Exists(planPath.ToString() 
-						+ string.Format("\\{0}\\S{1}.TgPcDx", usedTime, lstIdx))) {
-						this.EBulaPlanAvailablePages.Add(lstIdx);
-						string imgPath = string.Format("{0}\\{1}\\S{2}.png", planPath, usedTime, lstIdx);
+						+ string.Format("\\{0}\\S{1}.TgPcDx", usedTime, pageIdx))) {
+						this.EBulaPlanAvailablePages.Add(pageIdx);
+						string imgPath = string.Format("{0}\\{1}\\S{2}.png", planPath, usedTime, pageIdx);
 						if (System.IO.File.Exists(imgPath)) {
 							this.EBulaPlanPagePicPath.Add(imgPath);
 						} else {
-							imgPath = string.Format("{0}\\{1}\\S{2}.jpg", planPath, usedTime, lstIdx);
+							imgPath = string.Format("{0}\\{1}\\S{2}.jpg", planPath, usedTime, pageIdx);
 							if (System.IO.File.Exists(imgPath)) {
 								this.EBulaPlanPagePicPath.Add(imgPath);
 							} else {
@@ -329,7 +329,7 @@ namespace EbulaHlp {
 								srcFileLst.Add(reqFile);
 							} else {
 								srcFileLst.Add(
-									this.EBulaDummyPlanPath.ToString()
+									this.EBulaDummyPlanPath
 													+ string.Format("\\{0}\\S{1}.TgPcDx", usedTime, srcPageIdx));
 								// Counted per slot and per time, so a plan missing 5 day pages,
 								// installed into 2 slots, gives 10.
@@ -342,8 +342,7 @@ namespace EbulaHlp {
 					}
 				}
 			}
-			return ((object[])(new object[] { ((object)(srcFileLst)), ((object)(tgtFileLst)), 
-			((object)(slotIDs)), ((object)(dummycount)) }));
+			return new object[] { srcFileLst, tgtFileLst, slotIDs, dummycount };
 		}
 		
 		public bool TestAllowInstallation() {
@@ -757,8 +756,8 @@ namespace EbulaHlp {
 				// A missing image file or an index outside VRAddonImgPaths clears the picture.
 				this.pictureBoxAddon.BackgroundImage = System.Drawing.Image.FromFile(
 					System.IO.Path.GetFullPath((string)(this.Settings.VRAddonImgPaths[this.ActiveVRAddonIndex])));
-			} catch (System.Exception err) {
-				this.pictureBoxAddon.BackgroundImage = ((System.Drawing.Image)(null));
+			} catch (System.Exception) {
+				this.pictureBoxAddon.BackgroundImage = null;
 			}
 		}
 		
@@ -794,13 +793,12 @@ namespace EbulaHlp {
 			int selIdx = this.listBoxAvailPlans.SelectedIndex;
 			if ((selIdx > -1)) {
 				this.ActiveEBulaPlanIndex = ((int)(this.ListedEBulaPlanIndices[selIdx]));
-				object selPlanPath = this.EBulaRoutePlanPaths[this.ActiveEBulaPlanIndex];
-				string path = ((string)(selPlanPath));
+				string path = ((string)(this.EBulaRoutePlanPaths[this.ActiveEBulaPlanIndex]));
 				try {
 					// Any read error, such as a missing info.txt, empties the text.
 					this.textBoxPlanInfo.Text = System.IO.File.ReadAllText((path + "\\info.txt"),
 						System.Text.Encoding.UTF8).Trim();
-				} catch (System.Exception err) {
+				} catch (System.Exception) {
 					this.textBoxPlanInfo.Text = string.Empty;
 				}
 				// Each option is enabled only if its folder exists; checking one raises its
