@@ -71,23 +71,23 @@ namespace EbulaHlp
 		{
 			// The WOW6432Node key is tried first, then the plain key.
 			RegistryKey regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\railsimulator.com\railworks");
-			string key = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
+			string installPath = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
 			if (regKey != null)
 			{
 				regKey.Close();
 			}
-			if (key.Length == 0)
+			if (installPath.Length == 0)
 			{
 				regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\railsimulator.com\railworks");
-				key = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
+				installPath = (regKey != null) ? regKey.GetValue("install_path", string.Empty).ToString() : string.Empty;
 				if (regKey != null)
 				{
 					regKey.Close();
 				}
 			}
-			if (key.Length > 0)
+			if (installPath.Length > 0)
 			{
-				TSPathTxt.Text = key;
+				TSPathTxt.Text = installPath;
 				TSPath = TSPathTxt.Text;
 				return true;
 			}
